@@ -1,0 +1,14 @@
+// Stand-in for the AdMob plug-in, an ad service that is not rebuilt here: no ad is fetched or
+// drawn; Show only marks an ad shown.
+using UnityEngine;
+
+public class GoogleAdMob : MonoBehaviour {
+	AdView banner = new AdView(), interstitial = new AdView();
+	public AdView GetBanner() => banner;
+	public AdView GetInterstitial() => interstitial;
+}
+
+public class AdView {
+	public bool shown;
+	public void Show() => shown = true;
+}

@@ -1,0 +1,476 @@
+// Stand-in for the Unity engine, which cannot be had here: only the members the game's scripts call,
+// and the engine's own part that the start and the tests drive: the frame loop (Engine.Step), box
+// physics, Instantiate, scene loading by registered builders, and PlayerPrefs in memory.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using N = System.Numerics;
+
+namespace UnityEngine {
+
+public struct Vector3 {
+	public float x, y, z;
+	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+	public static Vector3 zero => new Vector3();
+	public static Vector3 forward => new Vector3(0, 0, 1);
+	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+	public static Vector3 operator -(Vector3 a, Vector3 b) => a + -b;
+	public static Vector3 operator -(Vector3 a) => a * -1;
+	public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
+	public static implicit operator N.Vector3(Vector3 v) => new N.Vector3(v.x, v.y, v.z);
+	public static implicit operator Vector3(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
+	public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
+}
+
+public struct Quaternion {
+	const float Deg = MathF.PI / 180;
+	internal N.Quaternion q;
+	internal Quaternion(N.Quaternion q) { this.q = q; }
+	public static Quaternion identity => new Quaternion(N.Quaternion.Identity);
+	// Unity's order: z, then x, then y; System.Numerics' yaw-pitch-roll is the same.
+	public static Quaternion Euler(float x, float y, float z) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(y * Deg, x * Deg, z * Deg));
+	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+	public static Quaternion LookRotation(Vector3 forward) {
+		var f = N.Vector3.Normalize(forward);
+		return Euler(-MathF.Asin(f.Y) / Deg, MathF.Atan2(f.X, f.Z) / Deg, 0);
+	}
+	internal static Quaternion Inverse(Quaternion a) => new Quaternion(N.Quaternion.Inverse(a.q));
+	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
+	public static Vector3 operator *(Quaternion a, Vector3 v) => N.Vector3.Transform(v, a.q);
+	public Vector3 eulerAngles {
+		get {
+			float x = MathF.Asin(Math.Clamp(2 * (q.W * q.X - q.Y * q.Z), -1, 1));
+			float y = MathF.Atan2(2 * (q.W * q.Y + q.X * q.Z), 1 - 2 * (q.X * q.X + q.Y * q.Y));
+			float z = MathF.Atan2(2 * (q.W * q.Z + q.X * q.Y), 1 - 2 * (q.X * q.X + q.Z * q.Z));
+			return new Vector3(Wrap(x), Wrap(y), Wrap(z));
+		}
+	}
+	static float Wrap(float a) => (a / Deg % 360 + 360) % 360;
+}
+
+public static class Random {
+	static System.Random r = new System.Random();
+	public static int Range(int min, int max) => max > min ? r.Next(min, max) : min;
+	public static float Range(float min, float max) => min + (float)r.NextDouble() * (max - min);
+}
+
+public static class Time {
+	public static float deltaTime;
+	public static int frameCount;
+}
+
+public static class Mathf {
+	// Closes the shorter way round to the target angle, a fraction dt/smoothTime of it each frame.
+	public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
+		float delta = ((target - current) % 360 + 540) % 360 - 180;
+		float step = delta * Math.Min(1, Time.deltaTime / smoothTime);
+		currentVelocity = step / Time.deltaTime;
+		return current + step;
+	}
+}
+
+public enum KeyCode { C }
+
+/// <summary>Keys and axes are set by whoever runs the loop; keys pressed count for one frame.</summary>
+public static class Input {
+	public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+	public static Dictionary<string, float> axes = new Dictionary<string, float>();
+	public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+	public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
+}
+
+public static class Debug {
+	public static void Log(object message) => Console.WriteLine(message);
+}
+
+public static class PlayerPrefs {
+	internal static Dictionary<string, int> ints = new Dictionary<string, int>();
+	public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out var v) ? v : defaultValue;
+	public static void SetInt(string key, int value) => ints[key] = value;
+}
+
+/// <summary>Scenes are the builders that the start registers, in build order. No browser or window
+/// here: OpenURL and Quit are only kept.</summary>
+public static class Application {
+	public static int loadedLevel;
+	public static string openedURL;
+	public static bool quit;
+	public static void LoadLevel(string name) => LoadLevel(Engine.scenes.FindIndex(s => s.name == name));
+	public static void LoadLevel(int index) {
+		foreach (var g in Engine.objects) g.destroyed = true;
+		Engine.objects.Clear();
+		Physics.touching.Clear();
+		loadedLevel = index;
+		Engine.hold++;
+		Engine.scenes[index].build();
+		Engine.hold--;
+		Engine.Wake();
+	}
+	public static AsyncOperation LoadLevelAsync(string name) => Engine.pending = new AsyncOperation { level = name };
+	public static void OpenURL(string url) => openedURL = url;
+	public static void Quit() => quit = true;
+}
+
+public class AsyncOperation {
+	internal string level;
+	public bool isDone;
+}
+
+public class WaitForSeconds {
+	internal float seconds;
+	public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}
+
+public class Object {
+	public string name;
+	public static void Destroy(GameObject obj) => obj.Kill();
+	public static Object FindObjectOfType(Type type) =>
+		Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+
+	/// <summary>Copies the object with its components and children; references into its own
+	/// hierarchy point at the copy's parts.</summary>
+	public static GameObject Instantiate(GameObject original) {
+		var map = new Dictionary<Object, Object>();
+		Engine.hold++;
+		var copy = Copy(original, map, null);
+		foreach (var c in map.Values.OfType<MonoBehaviour>())
+			for (var t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (f.GetValue(c) is Object o && map.TryGetValue(o, out var m)) f.SetValue(c, m);
+					else if (f.GetValue(c) is Object[] a && a.Any(e => e != null && map.ContainsKey(e))) {
+						var b = (Object[])a.Clone();
+						for (int i = 0; i < b.Length; i++) if (b[i] != null && map.TryGetValue(b[i], out var e)) b[i] = e;
+						f.SetValue(c, b);
+					}
+				}
+		Engine.hold--;
+		Engine.Wake();
+		return copy;
+	}
+
+	static GameObject Copy(GameObject g, Dictionary<Object, Object> map, Transform parent) {
+		var n = new GameObject(g.name) { tag = g.tag, layer = g.layer, activeSelf = g.activeSelf };
+		map[g] = n;
+		map[g.transform] = n.transform;
+		n.transform.parent = parent;
+		n.transform.localPosition = g.transform.localPosition;
+		n.transform.localRotation = g.transform.localRotation;
+		n.transform.localScale = g.transform.localScale;
+		foreach (var c in g.components.Skip(1)) map[c] = n.Attach(c.Clone());
+		foreach (var child in g.transform.children) Copy(child.gameObject, map, n.transform);
+		return n;
+	}
+}
+
+public class GameObject : Object {
+	public string tag = "Untagged";
+	public int layer;
+	public bool activeSelf = true;
+	internal bool destroyed;
+	internal List<Component> components = new List<Component>();
+	public Transform transform { get; }
+	public GameObject(string name) {
+		this.name = name;
+		transform = (Transform)Attach(new Transform());
+		Engine.objects.Add(this);
+	}
+	public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+	public Rigidbody rigidbody => GetComponent<Rigidbody>();
+	public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+	public T AddComponent<T>() where T : Component, new() {
+		var c = (T)Attach(new T());
+		Engine.Wake();
+		return c;
+	}
+	internal Component Attach(Component c) {
+		c.go = this;
+		components.Add(c);
+		return c;
+	}
+	public void SetActive(bool value) {
+		activeSelf = value;
+		if (value) Engine.Wake();
+	}
+	public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+	internal void Kill() {
+		destroyed = true;
+		Engine.objects.Remove(this);
+		foreach (var child in transform.children.ToList()) child.gameObject.Kill();
+		transform.parent = null;
+	}
+	// Calls the named message on every script of this object, public or private.
+	internal void Send(string message, params object[] args) {
+		foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Send(message, args);
+	}
+}
+
+public class Component : Object {
+	internal GameObject go;
+	public GameObject gameObject => go;
+	public Transform transform => go.transform;
+	public string tag => go.tag;
+	public Rigidbody rigidbody => go.rigidbody;
+	public T GetComponent<T>() where T : class => go.GetComponent<T>();
+	internal virtual Component Clone() => (Component)MemberwiseClone();
+}
+
+/// <summary>World position and rotation follow the parents; scale stays local.</summary>
+public class Transform : Component {
+	public Vector3 localPosition;
+	public Quaternion localRotation = Quaternion.identity;
+	public Vector3 localScale = new Vector3(1, 1, 1);
+	Transform parentTransform;
+	internal List<Transform> children = new List<Transform>();
+	public Vector3 position {
+		get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+		set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
+	}
+	public Quaternion rotation {
+		get => parent == null ? localRotation : parent.rotation * localRotation;
+		set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+	}
+	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+	public Transform parent {
+		get => parentTransform;
+		set {
+			var (p, r) = (position, rotation);
+			parentTransform?.children.Remove(this);
+			parentTransform = value;
+			value?.children.Add(this);
+			(position, rotation) = (p, r);
+		}
+	}
+}
+
+public class MonoBehaviour : Component {
+	static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+	internal bool awoken, started;
+	List<(IEnumerator routine, Func<bool> ready)> routines = new List<(IEnumerator, Func<bool>)>();
+	List<(string method, double at, float rate)> invokes = new List<(string, double, float)>();
+
+	public void StartCoroutine(IEnumerator routine) {
+		if (!routine.MoveNext()) return;
+		var wait = routine.Current;
+		double until = Engine.time + ((wait as WaitForSeconds)?.seconds ?? 0) - 1e-6;
+		routines.Add((routine, () => wait is AsyncOperation op ? op.isDone : Engine.time > until));
+	}
+	public void InvokeRepeating(string methodName, float time, float repeatRate) =>
+		invokes.Add((methodName, Engine.time + time, repeatRate));
+
+	// Coroutines and repeated invokes due by now.
+	internal void Tick() {
+		var due = routines.Where(r => r.ready()).ToList();
+		routines.RemoveAll(due.Contains);
+		foreach (var r in due) StartCoroutine(r.routine);
+		for (int i = 0; i < invokes.Count; i++)
+			if (Engine.time >= invokes[i].at - 1e-6) {
+				invokes[i] = (invokes[i].method, invokes[i].at + invokes[i].rate, invokes[i].rate);
+				Send(invokes[i].method);
+			}
+	}
+
+	internal void Send(string message, params object[] args) {
+		if (!methods.TryGetValue((GetType(), message), out var m)) {
+			for (var t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+				m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			methods[(GetType(), message)] = m;
+		}
+		try { m?.Invoke(this, m.GetParameters().Length == 0 ? null : args); }
+		catch (TargetInvocationException e) { ExceptionDispatchInfo.Throw(e.InnerException); }
+	}
+
+	internal override Component Clone() {
+		var c = (MonoBehaviour)base.Clone();
+		c.awoken = c.started = false;
+		c.routines = new List<(IEnumerator, Func<bool>)>();
+		c.invokes = new List<(string, double, float)>();
+		return c;
+	}
+}
+
+public enum RigidbodyConstraints { None }
+
+/// <summary>Forces change the velocity by force / mass over the fixed step; drag slows both
+/// motions each step.</summary>
+public class Rigidbody : Component {
+	public float mass = 1, drag;
+	public Vector3 velocity;
+	internal Vector3 angularVelocity;
+	public RigidbodyConstraints constraints;
+	public void AddRelativeForce(Vector3 force) => velocity += transform.rotation * force * (Engine.Step1 / mass);
+	public void AddTorque(Vector3 torque) => angularVelocity += torque * (Engine.Step1 / mass);
+	internal void Move() {
+		velocity *= 1 - drag * Engine.Step1;
+		angularVelocity *= 1 - drag * Engine.Step1;
+		transform.position += velocity * Engine.Step1;
+		N.Vector3 turn = angularVelocity * Engine.Step1;
+		if (turn.Length() > 0)
+			transform.rotation = new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(turn), turn.Length())) * transform.rotation;
+	}
+}
+
+/// <summary>A box along the world axes around the object's position.</summary>
+public class Collider : Component {
+	public Vector3 center;
+	public Vector3 size = new Vector3(1, 1, 1);
+	public bool isTrigger;
+	internal (N.Vector3 lo, N.Vector3 hi) Box() {
+		N.Vector3 p = transform.position + center, e = size * 0.5f;
+		return (p - e, p + e);
+	}
+	internal float? Ray(N.Vector3 origin, N.Vector3 direction) {
+		var (lo, hi) = Box();
+		float near = 0, far = float.MaxValue;
+		for (int i = 0; i < 3; i++) {
+			float a = (lo[i] - origin[i]) / direction[i], b = (hi[i] - origin[i]) / direction[i];
+			near = Math.Max(near, Math.Min(a, b));
+			far = Math.Min(far, Math.Max(a, b));
+		}
+		return near <= far ? near : null;
+	}
+}
+
+public struct ContactPoint { public Vector3 point; }
+
+public class Collision {
+	public Transform transform;
+	public GameObject gameObject;
+	public Rigidbody rigidbody;
+	public ContactPoint[] contacts;
+	internal Collision(Collider other, Vector3 point) {
+		gameObject = other.gameObject;
+		transform = other.transform;
+		rigidbody = other.rigidbody;
+		contacts = new[] { new ContactPoint { point = point } };
+	}
+}
+
+public struct RaycastHit { public float distance; }
+
+public struct LayerMask {
+	public int value;
+	public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+}
+
+public static class Physics {
+	internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
+		hitInfo = new RaycastHit { distance = maxDistance };
+		bool hit = false;
+		foreach (var c in Engine.Live<Collider>())
+			if ((layerMask >> c.gameObject.layer & 1) != 0 && c.Ray(origin, N.Vector3.Normalize(direction)) is float d && d <= hitInfo.distance) {
+				hitInfo.distance = d;
+				hit = true;
+			}
+		return hit;
+	}
+
+	// Moves the bodies, then reports each pair of boxes that starts to overlap once as
+	// OnTriggerEnter (either is a trigger) or OnCollisionEnter, then OnCollisionStay while they do.
+	internal static void Simulate() {
+		foreach (var b in Engine.Live<Rigidbody>()) b.Move();
+		var cs = Engine.Live<Collider>();
+		var now = new HashSet<(Collider, Collider)>();
+		for (int i = 0; i < cs.Count; i++)
+			for (int j = i + 1; j < cs.Count; j++) {
+				Collider a = cs[i], b = cs[j];
+				var (alo, ahi) = a.Box();
+				var (blo, bhi) = b.Box();
+				N.Vector3 lo = N.Vector3.Max(alo, blo), hi = N.Vector3.Min(ahi, bhi), gap = hi - lo;
+				if (gap.X <= 0 || gap.Y <= 0 || gap.Z <= 0 || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
+				now.Add((a, b));
+				Vector3 point = (lo + hi) * 0.5f;
+				if (a.isTrigger || b.isTrigger) {
+					if (touching.Contains((a, b))) continue;
+					a.gameObject.Send("OnTriggerEnter", b);
+					b.gameObject.Send("OnTriggerEnter", a);
+				} else {
+					string message = touching.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
+					a.gameObject.Send(message, new Collision(b, point));
+					b.gameObject.Send(message, new Collision(a, point));
+				}
+			}
+		touching = now;
+	}
+}
+
+public class ParticleSystem : Component {
+	public bool isPlaying;
+	public void Play() => isPlaying = true;
+	public void Play(bool withChildren) => Play();
+}
+
+public class AudioClip : Object { }
+
+public class AudioSource : Component {
+	public AudioClip clip;
+	public bool isPlaying;
+	public void Play() => isPlaying = true;
+	public void Stop() => isPlaying = false;
+}
+
+/// <summary>The engine's loop: frames of 1/50 s that the start and the tests run.</summary>
+public static class Engine {
+	internal const float Step1 = 0.02f;
+	internal static List<GameObject> objects = new List<GameObject>();
+	internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
+	internal static AsyncOperation pending;
+	internal static double time;
+	internal static int hold;
+
+	/// <summary>Registers a scene's builder; the order of calls is the build order.</summary>
+	public static void AddScene(string name, Action build) => scenes.Add((name, build));
+
+	/// <summary>Forgets every scene, object, saved pref and key, and sets the clock back.</summary>
+	public static void Reset() {
+		objects.Clear();
+		scenes.Clear();
+		PlayerPrefs.ints.Clear();
+		Input.keysDown.Clear();
+		Input.axes.Clear();
+		pending = null;
+		Application.openedURL = null;
+		Application.quit = false;
+		Time.frameCount = 0;
+		time = 0;
+	}
+
+	public static void Step(float seconds) {
+		for (int i = 0; i < Math.Round(seconds / Step1); i++) Frame();
+	}
+
+	static void Frame() {
+		Time.deltaTime = Step1;
+		time = ++Time.frameCount * (double)Step1;
+		if (pending != null) {
+			var load = pending;
+			pending = null;
+			Application.LoadLevel(load.level);
+			load.isDone = true;
+		}
+		foreach (var b in Live<MonoBehaviour>()) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; b.Send("Start"); }
+		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Send("FixedUpdate");
+		Physics.Simulate();
+		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Send("Update");
+		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Tick();
+		Input.keysDown.Clear();
+	}
+
+	// Awake for each script on an active object that has not had it, unless a scene or a copy is
+	// still being built.
+	internal static void Wake() {
+		if (hold > 0) return;
+		foreach (var b in Live<MonoBehaviour>().Where(b => !b.awoken)) {
+			b.awoken = true;
+			b.Send("Awake");
+		}
+	}
+
+	internal static List<T> Live<T>() where T : Component =>
+		objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+}
+}
