@@ -55,7 +55,7 @@ public class CleanerOnMoto : MonoBehaviour {
 	private void addNewRoad(){
 		// Each road piece goes 12.919 units further along x than the previous one.
 		templastvec = lastvec + new Vector3(12.919f, 0f,0f);
-		PoolManager.Pools["PlayerPool"].Spawn(newroad.transform, templastvec , rotation);
+		PoolManager.Pools["PlayerPool"].Spawn(newroad.transform, templastvec , rotation).GetComponent<HighWay>().Init();
 		lastvec = templastvec;
 		count++;
 		// Buildings are checked once per three road pieces. That is 38.757 units of road against

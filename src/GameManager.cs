@@ -32,6 +32,17 @@ public class GameManager : Singleton<GameManager> {
 		initplayerx = player.transform.position.x;
 		best = PlayerPrefs.GetInt ("Best Score", 0);
 		bestlabel.text = "Best: " + best.ToString ();
+		StartCoroutine (Countdown ());
+	}
+
+	// The 123 sound, then 3 s later the go sound: the score, the traffic and the hero car's
+	// controls start.
+	IEnumerator Countdown(){
+		SoundManager.Instance.Play123Sound ();
+		yield return new WaitForSeconds(3f);
+		SoundManager.Instance.PlayGoSound ();
+		isGameStart = true;
+		player.GetComponent<CarControllerV2> ().canControl = true;
 	}
 	
 	// Update is called once per frame

@@ -54,9 +54,8 @@ public class HeroCar : MonoBehaviour {
     {
 	         if (collisionInfo.transform.tag == "wall")
             {
-				// This goes up by one per contact step, not by seconds. So the first step is
-				// already above 0.5, and every step along a wall deals damage.
-				stayTime++;
+				// Seconds along the wall: damage starts after 0.5 s of contact.
+				stayTime += Time.deltaTime;
 				if(stayTime > 0.5f)
 				{
                 	Damage(1000, collisionInfo.contacts[0].point);
