@@ -154,13 +154,13 @@ public static class Program {
 		var hero = Find<HeroCar>("HeroCar");
 		for (int second = 1; second <= 120 && !hero.crash; second++) {
 			Engine.Step(1);
-			Console.WriteLine($"{second,3} s  {Find<UILabel>("Score").text}  {Find<UILabel>("Best").text}  car at {hero.transform.position}");
+			Console.WriteLine($"{second,3} s  {Find<UILabel>("Score").text}  {Find<UILabel>("Best").text}");
 		}
 		Console.WriteLine("crashed: " + hero.crash);
-		Engine.Step(1);
-		Console.WriteLine("game-over panel at " + GameObject.Find("Game Over").transform.localPosition + ", menu at " + GameObject.Find("Menu").transform.localPosition);
-		Engine.Step(2);
-		Console.WriteLine("game-over panel at " + GameObject.Find("Game Over").transform.localPosition + ", menu at " + GameObject.Find("Menu").transform.localPosition);
+		for (int second = 1; second <= 3; second++) {
+			Engine.Step(1);
+			Console.WriteLine($"panels' heights: game over {GameObject.Find("Game Over").transform.localPosition.y}, menu {GameObject.Find("Menu").transform.localPosition.y}");
+		}
 		Console.WriteLine("Best Score saved: " + PlayerPrefs.GetInt("Best Score", 0));
 		Find<RetryButtonEvents>("Retry").playgame();
 		Engine.Step(0.02f);

@@ -22,7 +22,6 @@ public struct Vector3 {
 	public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
 	public static implicit operator N.Vector3(Vector3 v) => new N.Vector3(v.x, v.y, v.z);
 	public static implicit operator Vector3(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
-	public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 }
 
 public struct Quaternion {
@@ -76,8 +75,8 @@ public enum KeyCode { C }
 
 /// <summary>Keys and axes are set by whoever runs the loop; keys pressed count for one frame.</summary>
 public static class Input {
-	public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-	public static Dictionary<string, float> axes = new Dictionary<string, float>();
+	public static HashSet<KeyCode> keysDown = new();
+	public static Dictionary<string, float> axes = new();
 	public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 	public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
 }
@@ -87,7 +86,7 @@ public static class Debug {
 }
 
 public static class PlayerPrefs {
-	internal static Dictionary<string, int> ints = new Dictionary<string, int>();
+	internal static Dictionary<string, int> ints = new();
 	public static int GetInt(string key, int defaultValue) => ints.TryGetValue(key, out var v) ? v : defaultValue;
 	public static void SetInt(string key, int value) => ints[key] = value;
 }
@@ -125,6 +124,7 @@ public class WaitForSeconds {
 }
 
 public class Object {
+	internal const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 	public string name;
 	public static void Destroy(GameObject obj) => obj.Kill();
 	public static Object FindObjectOfType(Type type) =>
@@ -138,9 +138,9 @@ public class Object {
 		var copy = Copy(original, map, null);
 		foreach (var c in map.Values.OfType<MonoBehaviour>())
 			for (var t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				foreach (var f in t.GetFields(All)) {
 					if (f.GetValue(c) is Object o && map.TryGetValue(o, out var m)) f.SetValue(c, m);
-					else if (f.GetValue(c) is Object[] a && a.Any(e => e != null && map.ContainsKey(e))) {
+					else if (f.GetValue(c) is Object[] a) {
 						var b = (Object[])a.Clone();
 						for (int i = 0; i < b.Length; i++) if (b[i] != null && map.TryGetValue(b[i], out var e)) b[i] = e;
 						f.SetValue(c, b);
@@ -170,7 +170,7 @@ public class GameObject : Object {
 	public int layer;
 	public bool activeSelf = true;
 	internal bool destroyed;
-	internal List<Component> components = new List<Component>();
+	internal List<Component> components = new();
 	public Transform transform { get; }
 	public GameObject(string name) {
 		this.name = name;
@@ -223,7 +223,7 @@ public class Transform : Component {
 	public Quaternion localRotation = Quaternion.identity;
 	public Vector3 localScale = new Vector3(1, 1, 1);
 	Transform parentTransform;
-	internal List<Transform> children = new List<Transform>();
+	internal List<Transform> children = new();
 	public Vector3 position {
 		get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
 		set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
@@ -246,10 +246,10 @@ public class Transform : Component {
 }
 
 public class MonoBehaviour : Component {
-	static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+	static Dictionary<(Type, string), MethodInfo> methods = new();
 	internal bool awoken, started;
-	List<(IEnumerator routine, Func<bool> ready)> routines = new List<(IEnumerator, Func<bool>)>();
-	List<(string method, double at, float rate)> invokes = new List<(string, double, float)>();
+	List<(IEnumerator routine, Func<bool> ready)> routines = new();
+	List<(string method, double at, float rate)> invokes = new();
 
 	public void StartCoroutine(IEnumerator routine) {
 		if (!routine.MoveNext()) return;
@@ -275,7 +275,7 @@ public class MonoBehaviour : Component {
 	internal void Send(string message, params object[] args) {
 		if (!methods.TryGetValue((GetType(), message), out var m)) {
 			for (var t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-				m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				m = t.GetMethod(message, All);
 			methods[(GetType(), message)] = m;
 		}
 		try { m?.Invoke(this, m.GetParameters().Length == 0 ? null : args); }
@@ -285,8 +285,8 @@ public class MonoBehaviour : Component {
 	internal override Component Clone() {
 		var c = (MonoBehaviour)base.Clone();
 		c.awoken = c.started = false;
-		c.routines = new List<(IEnumerator, Func<bool>)>();
-		c.invokes = new List<(string, double, float)>();
+		c.routines = new();
+		c.invokes = new();
 		return c;
 	}
 }
@@ -356,7 +356,7 @@ public struct LayerMask {
 }
 
 public static class Physics {
-	internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+	internal static HashSet<(Collider, Collider)> touching = new();
 
 	public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
 		hitInfo = new RaycastHit { distance = maxDistance };
@@ -416,8 +416,8 @@ public class AudioSource : Component {
 /// <summary>The engine's loop: frames of 1/50 s that the start and the tests run.</summary>
 public static class Engine {
 	internal const float Step1 = 0.02f;
-	internal static List<GameObject> objects = new List<GameObject>();
-	internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
+	internal static List<GameObject> objects = new();
+	internal static List<(string name, Action build)> scenes = new();
 	internal static AsyncOperation pending;
 	internal static double time;
 	internal static int hold;
@@ -452,12 +452,17 @@ public static class Engine {
 			Application.LoadLevel(load.level);
 			load.isDone = true;
 		}
-		foreach (var b in Live<MonoBehaviour>()) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; b.Send("Start"); }
-		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Send("FixedUpdate");
+		Each(b => { if (!b.started) { b.started = true; b.Send("Start"); } });
+		Each(b => b.Send("FixedUpdate"));
 		Physics.Simulate();
-		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Send("Update");
-		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) b.Tick();
+		Each(b => b.Send("Update"));
+		Each(b => b.Tick());
 		Input.keysDown.Clear();
+	}
+
+	// Skips a script whose object went inactive earlier in the same pass.
+	static void Each(Action<MonoBehaviour> call) {
+		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) call(b);
 	}
 
 	// Awake for each script on an active object that has not had it, unless a scene or a copy is
