@@ -110,5 +110,6 @@ public class GameManager : Singleton<GameManager> {
 		StartCoroutine(PrepareAD());
 	}
 	public void hideAD(){
+		GameObject.Find ("GoogleAdMob").GetComponent<GoogleAdMob>().GetBanner().Hide();
 	}
 }

@@ -8,6 +8,10 @@ public class ShopButton : MonoBehaviour {
     int buyStatus = 0;
     public void Clicked()
 	{
+        if (isBuyButton)
+            AppStore.Buy();
+        if (isRestoreButton)
+            AppStore.Restore();
     }
     
     void Awake()
@@ -24,13 +28,19 @@ public class ShopButton : MonoBehaviour {
         }
     }
 
-	void start(){
+	void Start(){
 		InvokeRepeating("check",3f,1f);
 	}
 
 
 	void check(){
-
-	
+		buyStatus = AppStore.status;
+		// Once paid, "buy" is saved and a buy button hides, as Awake does at the next start.
+		if (buyStatus != 0)
+		{
+			PlayerPrefs.SetInt("buy", 1);
+			if (!isRestoreButton)
+				gameObject.SetActive(false);
+		}
 	}
 }

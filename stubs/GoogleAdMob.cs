@@ -1,5 +1,5 @@
 // Stand-in for the AdMob plug-in, an ad service that is not rebuilt here: no ad is fetched or
-// drawn; Show only marks an ad shown.
+// drawn; Show and Hide only mark an ad shown or hidden.
 using UnityEngine;
 
 public class GoogleAdMob : MonoBehaviour {
@@ -11,4 +11,5 @@ public class GoogleAdMob : MonoBehaviour {
 public class AdView {
 	public bool shown;
 	public void Show() => shown = true;
+	public void Hide() => shown = false;
 }
