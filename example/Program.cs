@@ -55,13 +55,18 @@ public static class Scenes {
 		return g;
 	}
 
-	static GameObject Car(string name) {
-		var car = New(name, null, 0, 0.5f, 0, "EnemyCar");
+	static GameObject Car(string name, string tag) {
+		var car = New(name, null, 0, 0.5f, -13, tag);
 		car.transform.rotation = Quaternion.Euler(0, 90, 0);
-		car.SetActive(false);
 		car.AddComponent<Rigidbody>().mass = 1000;
 		car.rigidbody.drag = 0.5f;
 		Box(car, 4, 1.5f, 2);
+		return car;
+	}
+
+	static GameObject EnemyCar(string name) {
+		var car = Car(name, "EnemyCar");
+		car.SetActive(false);
 		car.AddComponent<MoveCar>();
 		return car;
 	}
@@ -71,11 +76,7 @@ public static class Scenes {
 		New("GoogleAdMob").AddComponent<GoogleAdMob>();
 		New("PlayerPool").AddComponent<SpawnPool>().poolName = "PlayerPool";
 
-		var hero = New("HeroCar", null, 0, 0.5f, -13, "Player");
-		hero.transform.rotation = Quaternion.Euler(0, 90, 0);
-		hero.AddComponent<Rigidbody>().mass = 1000;
-		hero.rigidbody.drag = 0.5f;
-		Box(hero, 4, 1.5f, 2);
+		var hero = Car("HeroCar", "Player");
 		hero.AddComponent<CarControllerV2>().engineSound = hero.AddComponent<AudioSource>();
 		var heroCar = hero.AddComponent<HeroCar>();
 		heroCar.maxHealth = 3000;
@@ -98,14 +99,13 @@ public static class Scenes {
 		cleaner.buildings = new[] { Building(cleaner.leftSide, 0, true), Building(cleaner.rightSide, 0, true) };
 		foreach (var b in cleaner.buildings) b.SetActive(false);
 
-		var ui = New("UI");
 		var manager = New("GameManager").AddComponent<GameManager>();
 		manager.player = hero;
-		manager.cars = new[] { Car("Cop Car"), Car("Car") };
-		manager.scorelabel = New("Score", ui.transform).AddComponent<UILabel>();
-		manager.bestlabel = New("Best", ui.transform).AddComponent<UILabel>();
-		manager.gameoverPanel = New("Game Over", ui.transform, 0, 1000).AddComponent<UIPanel>();
-		manager.menuPanel = New("Menu", ui.transform, 0, -1000).AddComponent<UIPanel>();
+		manager.cars = new[] { EnemyCar("Cop Car"), EnemyCar("Car") };
+		manager.scorelabel = New("Score").AddComponent<UILabel>();
+		manager.bestlabel = New("Best").AddComponent<UILabel>();
+		manager.gameoverPanel = New("Game Over", null, 0, 1000).AddComponent<UIPanel>();
+		manager.menuPanel = New("Menu", null, 0, -1000).AddComponent<UIPanel>();
 		foreach (var panel in new[] { manager.gameoverPanel, manager.menuPanel }) {
 			var tween = panel.gameObject.AddComponent<TweenPosition>();
 			tween.from = panel.transform.localPosition;

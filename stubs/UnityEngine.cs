@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine, which cannot be had here: only the members the game's scripts call,
-// and the engine's own part that the start and the tests drive: the frame loop (Engine.Step), box
-// physics, Instantiate, scene loading by registered builders, and PlayerPrefs in memory.
+// Stand-in for the Unity engine: the members the game's scripts call, and the engine's part that the
+// start and the tests drive: the frame loop, box physics, Instantiate, scenes, PlayerPrefs in memory.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using N = System.Numerics;
 
 namespace UnityEngine {
@@ -29,7 +27,6 @@ public struct Quaternion {
 	internal N.Quaternion q;
 	internal Quaternion(N.Quaternion q) { this.q = q; }
 	public static Quaternion identity => new Quaternion(N.Quaternion.Identity);
-	// Unity's order: z, then x, then y; System.Numerics' yaw-pitch-roll is the same.
 	public static Quaternion Euler(float x, float y, float z) => new Quaternion(N.Quaternion.CreateFromYawPitchRoll(y * Deg, x * Deg, z * Deg));
 	public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 	public static Quaternion LookRotation(Vector3 forward) {
@@ -62,7 +59,7 @@ public static class Time {
 }
 
 public static class Mathf {
-	// Closes the shorter way round to the target angle, a fraction dt/smoothTime of it each frame.
+	// Each frame closes dt/smoothTime of the shorter way round.
 	public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
 		float delta = ((target - current) % 360 + 540) % 360 - 180;
 		float step = delta * Math.Min(1, Time.deltaTime / smoothTime);
@@ -73,7 +70,7 @@ public static class Mathf {
 
 public enum KeyCode { C }
 
-/// <summary>Keys and axes are set by whoever runs the loop; keys pressed count for one frame.</summary>
+// Set by whoever runs the loop; a key pressed counts for one frame.
 public static class Input {
 	public static HashSet<KeyCode> keysDown = new();
 	public static Dictionary<string, float> axes = new();
@@ -91,16 +88,14 @@ public static class PlayerPrefs {
 	public static void SetInt(string key, int value) => ints[key] = value;
 }
 
-/// <summary>Scenes are the builders that the start registers, in build order. No browser or window
-/// here: OpenURL and Quit are only kept.</summary>
+// No browser or window here: OpenURL and Quit are only kept.
 public static class Application {
 	public static int loadedLevel;
 	public static string openedURL;
 	public static bool quit;
 	public static void LoadLevel(string name) => LoadLevel(Engine.scenes.FindIndex(s => s.name == name));
 	public static void LoadLevel(int index) {
-		foreach (var g in Engine.objects) g.destroyed = true;
-		Engine.objects.Clear();
+		Engine.objects.ToList().ForEach(g => g.Kill());
 		Physics.touching.Clear();
 		loadedLevel = index;
 		Engine.hold++;
@@ -130,8 +125,7 @@ public class Object {
 	public static Object FindObjectOfType(Type type) =>
 		Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
 
-	/// <summary>Copies the object with its components and children; references into its own
-	/// hierarchy point at the copy's parts.</summary>
+	// References into the copied hierarchy point at the copy's parts.
 	public static GameObject Instantiate(GameObject original) {
 		var map = new Dictionary<Object, Object>();
 		Engine.hold++;
@@ -158,7 +152,6 @@ public class Object {
 		n.transform.parent = parent;
 		n.transform.localPosition = g.transform.localPosition;
 		n.transform.localRotation = g.transform.localRotation;
-		n.transform.localScale = g.transform.localScale;
 		foreach (var c in g.components.Skip(1)) map[c] = n.Attach(c.Clone());
 		foreach (var child in g.transform.children) Copy(child.gameObject, map, n.transform);
 		return n;
@@ -201,7 +194,6 @@ public class GameObject : Object {
 		foreach (var child in transform.children.ToList()) child.gameObject.Kill();
 		transform.parent = null;
 	}
-	// Calls the named message on every script of this object, public or private.
 	internal void Send(string message, params object[] args) {
 		foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Send(message, args);
 	}
@@ -217,7 +209,7 @@ public class Component : Object {
 	internal virtual Component Clone() => (Component)MemberwiseClone();
 }
 
-/// <summary>World position and rotation follow the parents; scale stays local.</summary>
+// Scale stays local.
 public class Transform : Component {
 	public Vector3 localPosition;
 	public Quaternion localRotation = Quaternion.identity;
@@ -232,7 +224,7 @@ public class Transform : Component {
 		get => parent == null ? localRotation : parent.rotation * localRotation;
 		set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
 	}
-	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+	public Vector3 eulerAngles => rotation.eulerAngles;
 	public Transform parent {
 		get => parentTransform;
 		set {
@@ -246,7 +238,6 @@ public class Transform : Component {
 }
 
 public class MonoBehaviour : Component {
-	static Dictionary<(Type, string), MethodInfo> methods = new();
 	internal bool awoken, started;
 	List<(IEnumerator routine, Func<bool> ready)> routines = new();
 	List<(string method, double at, float rate)> invokes = new();
@@ -260,7 +251,6 @@ public class MonoBehaviour : Component {
 	public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 		invokes.Add((methodName, Engine.time + time, repeatRate));
 
-	// Coroutines and repeated invokes due by now.
 	internal void Tick() {
 		var due = routines.Where(r => r.ready()).ToList();
 		routines.RemoveAll(due.Contains);
@@ -273,13 +263,9 @@ public class MonoBehaviour : Component {
 	}
 
 	internal void Send(string message, params object[] args) {
-		if (!methods.TryGetValue((GetType(), message), out var m)) {
-			for (var t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
-				m = t.GetMethod(message, All);
-			methods[(GetType(), message)] = m;
-		}
-		try { m?.Invoke(this, m.GetParameters().Length == 0 ? null : args); }
-		catch (TargetInvocationException e) { ExceptionDispatchInfo.Throw(e.InnerException); }
+		MethodInfo m = null;
+		for (var t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType) m = t.GetMethod(message, All);
+		m?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : args, null);
 	}
 
 	internal override Component Clone() {
@@ -293,32 +279,29 @@ public class MonoBehaviour : Component {
 
 public enum RigidbodyConstraints { None }
 
-/// <summary>Forces change the velocity by force / mass over the fixed step; drag slows both
-/// motions each step.</summary>
 public class Rigidbody : Component {
 	public float mass = 1, drag;
 	public Vector3 velocity;
 	internal Vector3 angularVelocity;
 	public RigidbodyConstraints constraints;
-	public void AddRelativeForce(Vector3 force) => velocity += transform.rotation * force * (Engine.Step1 / mass);
-	public void AddTorque(Vector3 torque) => angularVelocity += torque * (Engine.Step1 / mass);
+	public void AddRelativeForce(Vector3 force) => velocity += transform.rotation * force * (Engine.Frame1 / mass);
+	public void AddTorque(Vector3 torque) => angularVelocity += torque * (Engine.Frame1 / mass);
 	internal void Move() {
-		velocity *= 1 - drag * Engine.Step1;
-		angularVelocity *= 1 - drag * Engine.Step1;
-		transform.position += velocity * Engine.Step1;
-		N.Vector3 turn = angularVelocity * Engine.Step1;
+		velocity *= 1 - drag * Engine.Frame1;
+		angularVelocity *= 1 - drag * Engine.Frame1;
+		transform.position += velocity * Engine.Frame1;
+		N.Vector3 turn = angularVelocity * Engine.Frame1;
 		if (turn.Length() > 0)
 			transform.rotation = new Quaternion(N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(turn), turn.Length())) * transform.rotation;
 	}
 }
 
-/// <summary>A box along the world axes around the object's position.</summary>
+// A box along the world axes.
 public class Collider : Component {
-	public Vector3 center;
 	public Vector3 size = new Vector3(1, 1, 1);
 	public bool isTrigger;
 	internal (N.Vector3 lo, N.Vector3 hi) Box() {
-		N.Vector3 p = transform.position + center, e = size * 0.5f;
+		N.Vector3 p = transform.position, e = size * 0.5f;
 		return (p - e, p + e);
 	}
 	internal float? Ray(N.Vector3 origin, N.Vector3 direction) {
@@ -369,8 +352,8 @@ public static class Physics {
 		return hit;
 	}
 
-	// Moves the bodies, then reports each pair of boxes that starts to overlap once as
-	// OnTriggerEnter (either is a trigger) or OnCollisionEnter, then OnCollisionStay while they do.
+	// Moves the bodies, then reports overlaps that begin as OnTriggerEnter or OnCollisionEnter, and
+	// go on as OnCollisionStay.
 	internal static void Simulate() {
 		foreach (var b in Engine.Live<Rigidbody>()) b.Move();
 		var cs = Engine.Live<Collider>();
@@ -413,19 +396,17 @@ public class AudioSource : Component {
 	public void Stop() => isPlaying = false;
 }
 
-/// <summary>The engine's loop: frames of 1/50 s that the start and the tests run.</summary>
 public static class Engine {
-	internal const float Step1 = 0.02f;
+	internal const float Frame1 = 0.02f;
 	internal static List<GameObject> objects = new();
 	internal static List<(string name, Action build)> scenes = new();
 	internal static AsyncOperation pending;
 	internal static double time;
 	internal static int hold;
 
-	/// <summary>Registers a scene's builder; the order of calls is the build order.</summary>
+	// The order of calls is the build order.
 	public static void AddScene(string name, Action build) => scenes.Add((name, build));
 
-	/// <summary>Forgets every scene, object, saved pref and key, and sets the clock back.</summary>
 	public static void Reset() {
 		objects.Clear();
 		scenes.Clear();
@@ -440,12 +421,12 @@ public static class Engine {
 	}
 
 	public static void Step(float seconds) {
-		for (int i = 0; i < Math.Round(seconds / Step1); i++) Frame();
+		for (int i = 0; i < Math.Round(seconds / Frame1); i++) Frame();
 	}
 
 	static void Frame() {
-		Time.deltaTime = Step1;
-		time = ++Time.frameCount * (double)Step1;
+		Time.deltaTime = Frame1;
+		time = ++Time.frameCount * (double)Frame1;
 		if (pending != null) {
 			var load = pending;
 			pending = null;
@@ -460,13 +441,11 @@ public static class Engine {
 		Input.keysDown.Clear();
 	}
 
-	// Skips a script whose object went inactive earlier in the same pass.
 	static void Each(Action<MonoBehaviour> call) {
 		foreach (var b in Live<MonoBehaviour>()) if (b.gameObject.activeInHierarchy) call(b);
 	}
 
-	// Awake for each script on an active object that has not had it, unless a scene or a copy is
-	// still being built.
+	// Not while a scene or a copy is being built.
 	internal static void Wake() {
 		if (hold > 0) return;
 		foreach (var b in Live<MonoBehaviour>().Where(b => !b.awoken)) {

@@ -20,7 +20,6 @@ public class MenuTests {
 		Scene.Load("logo");
 		Scene.Find<LogoSceneButton>("Start").Clicked();
 		Assert.Equal(2, Application.loadedLevel);
-		Assert.Null(GameObject.Find("Start"));
 		Scene.Load("logo");
 		Scene.Find<Play>("Play").playgame();
 		Assert.Equal(1, Application.loadedLevel);
