@@ -81,7 +81,7 @@ public class GameManager : Singleton<GameManager> {
 					timePadding2 = 0; 
 					index = Random.Range (0, cars.Length);
 					vec2.x = player.transform.position.x + Random.Range (270, 340);
-					vec2.y = cars [index].transform.position.y;
+					vec2.y = cars [0].transform.position.y;
 					vec2.z = Random.Range (865, 974);
 					copcar = PoolManager.Pools["PlayerPool"].Spawn (cars [0].transform, vec2, Quaternion.Euler (new Vector3 (0, Random.Range (30, 120), 0))).gameObject;
 					copcar.transform.localPosition = new Vector3 (copcar.transform.localPosition.x, copcar.transform.localPosition.y, Random.Range (-8f, -18f));
