@@ -36,15 +36,6 @@ public struct Quaternion {
 	internal static Quaternion Inverse(Quaternion a) => new Quaternion(N.Quaternion.Inverse(a.q));
 	public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
 	public static Vector3 operator *(Quaternion a, Vector3 v) => N.Vector3.Transform(v, a.q);
-	public Vector3 eulerAngles {
-		get {
-			float x = MathF.Asin(Math.Clamp(2 * (q.W * q.X - q.Y * q.Z), -1, 1));
-			float y = MathF.Atan2(2 * (q.W * q.Y + q.X * q.Z), 1 - 2 * (q.X * q.X + q.Y * q.Y));
-			float z = MathF.Atan2(2 * (q.W * q.Z + q.X * q.Y), 1 - 2 * (q.X * q.X + q.Z * q.Z));
-			return new Vector3(Wrap(x), Wrap(y), Wrap(z));
-		}
-	}
-	static float Wrap(float a) => (a / Deg % 360 + 360) % 360;
 }
 
 public static class Random {
@@ -56,16 +47,6 @@ public static class Random {
 public static class Time {
 	public static float deltaTime;
 	public static int frameCount;
-}
-
-public static class Mathf {
-	// Each frame closes dt/smoothTime of the shorter way round.
-	public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
-		float delta = ((target - current) % 360 + 540) % 360 - 180;
-		float step = delta * Math.Min(1, Time.deltaTime / smoothTime);
-		currentVelocity = step / Time.deltaTime;
-		return current + step;
-	}
 }
 
 public enum KeyCode { C }
@@ -224,7 +205,6 @@ public class Transform : Component {
 		get => parent == null ? localRotation : parent.rotation * localRotation;
 		set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
 	}
-	public Vector3 eulerAngles => rotation.eulerAngles;
 	public Transform parent {
 		get => parentTransform;
 		set {
