@@ -11,12 +11,12 @@ public class GameManager : Singleton<GameManager> {
 	public GameObject[] cars;
 	public UILabel scorelabel,bestlabel;
 	public UIPanel menuPanel,gameoverPanel;
-	private Vector3 vec;
-	private float timePadding,timePadding2;
+	private Vector3 carPosition;
+	private float carTimer,copCarTimer;
 	private int index;
 	private GameObject newcar,copcar;
 	private Quaternion rotation;
-	private Vector3 vec2;
+	private Vector3 copCarPosition;
 	private int score;
 	private int best;
 	private float initplayerx;
@@ -25,10 +25,8 @@ public class GameManager : Singleton<GameManager> {
 	// Use this for initialization
 	void Start () {
 		isGameStart = false;
-		timePadding = 1;
-		timePadding2 = 3;
-		vec = new Vector3 ();
-		vec2 = new Vector3 ();
+		carTimer = 1;
+		copCarTimer = 3;
 		initplayerx = player.transform.position.x;
 		best = PlayerPrefs.GetInt ("Best Score", 0);
 		bestlabel.text = "Best: " + best.ToString ();
@@ -57,33 +55,33 @@ public class GameManager : Singleton<GameManager> {
 					best = score;
 					bestlabel.text = "Best: " + best.ToString ();
 				}
-				timePadding += Time.deltaTime;
+				carTimer += Time.deltaTime;
 				// The timer starts at 1, so the first car comes after 0.2 s and then one every 1.2
 				// s.
-				if (timePadding >= 1.2f) {
-					timePadding = 0; 
+				if (carTimer >= 1.2f) {
+					carTimer = 0; 
 					index = Random.Range (0, cars.Length);
 					// The int Random.Range leaves out its maximum, so a car appears 240 to 299
 					// ahead with z 865 to 973.
-					vec.x = player.transform.position.x + Random.Range (240, 300);
-					vec.y = cars [index].transform.position.y;
-					vec.z = Random.Range (865, 974);
+					carPosition.x = player.transform.position.x + Random.Range (240, 300);
+					carPosition.y = cars [index].transform.position.y;
+					carPosition.z = Random.Range (865, 974);
 					rotation = cars [index].transform.rotation;
-					newcar = PoolManager.Pools["PlayerPool"].Spawn (cars [index].transform, vec, rotation).gameObject;
+					newcar = PoolManager.Pools["PlayerPool"].Spawn (cars [index].transform, carPosition, rotation).gameObject;
 					newcar.transform.localPosition = new Vector3 (newcar.transform.localPosition.x, newcar.transform.localPosition.y, Random.Range (-8f, -18f));
 					newcar.GetComponent<MoveCar> ().force = Random.Range (1000, 2000);
 
 				}
-				timePadding2 += Time.deltaTime;
+				copCarTimer += Time.deltaTime;
 				// The timer starts at 3, so the first cop car comes after 0.2 s and then one every
 				// 3.2 s. It is always cars[0] with a yaw of 30 to 119.
-				if (timePadding2 >= 3.2f) {
-					timePadding2 = 0; 
+				if (copCarTimer >= 3.2f) {
+					copCarTimer = 0; 
 					index = Random.Range (0, cars.Length);
-					vec2.x = player.transform.position.x + Random.Range (270, 340);
-					vec2.y = cars [0].transform.position.y;
-					vec2.z = Random.Range (865, 974);
-					copcar = PoolManager.Pools["PlayerPool"].Spawn (cars [0].transform, vec2, Quaternion.Euler (new Vector3 (0, Random.Range (30, 120), 0))).gameObject;
+					copCarPosition.x = player.transform.position.x + Random.Range (270, 340);
+					copCarPosition.y = cars [0].transform.position.y;
+					copCarPosition.z = Random.Range (865, 974);
+					copcar = PoolManager.Pools["PlayerPool"].Spawn (cars [0].transform, copCarPosition, Quaternion.Euler (new Vector3 (0, Random.Range (30, 120), 0))).gameObject;
 					copcar.transform.localPosition = new Vector3 (copcar.transform.localPosition.x, copcar.transform.localPosition.y, Random.Range (-8f, -18f));
 					// Clearing the constraints lets the spawned car tumble freely.
 					copcar.rigidbody.constraints = RigidbodyConstraints.None;
