@@ -21,12 +21,6 @@ public class CleanerOnMoto : MonoBehaviour {
 	public Transform leftSide;
 	// Use this for initialization
 	void Start () {
-		lastvec = new Vector3 ();
-		templastvec = new Vector3 ();
-		lastleftvec=new Vector3();
-		lastrightvec = new Vector3 ();
-		templastleftvec = new Vector3 ();
-		templastrightvec  = new Vector3 ();
 		// The pre-placed road and building rows give the end points that new pieces are appended
 		// to.
 		lastvec = lastroad.transform.position;
