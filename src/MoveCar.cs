@@ -43,7 +43,7 @@ public class MoveCar : MonoBehaviour {
 	void OnCollisionEnter(Collision collision) {
 		if(collision.gameObject.tag == "EnemyCar"){
 			if(Random.Range(0,10)>6){
-				Singleton<PSManager>.Instance.PlayFireEffect(transform.position);
+				PSManager.Instance.PlayFireEffect(transform.position);
 			}
 			isCrashed = true;
 			rigidbody.velocity = Vector3.zero;

@@ -18,8 +18,7 @@ public class ShopButton : MonoBehaviour {
     {
         if (!isRestoreButton)
         {
-            int status = 0;
-            status = PlayerPrefs.GetInt("buy", 0);
+            int status = PlayerPrefs.GetInt("buy", 0);
             // Any nonzero "buy" value hides the button. Restore buttons always stay visible.
             if (status != 0)
             {
